@@ -3,7 +3,6 @@ using SoltaRia.AEM.Resources;
 
 namespace SoltaRia.AEM.Domain
 {
-    [MetadataType(typeof(IBook))]
     public partial class Book
     {
     }

@@ -21,7 +21,7 @@ namespace SoltaRia.AEM.Domain
     [EdmEntityTypeAttribute(NamespaceName = "BookLibraryModel", Name = "Book")]
     [System.Runtime.Serialization.DataContractAttribute(IsReference = true)]
     [MetadataType(typeof(IBook))]
-    public class Book : EntityObject, IBook, IDataErrorInfo, IFormattable
+    public partial class Book : EntityObject, IBook, IDataErrorInfo, IFormattable
     {
 
         /// <summary>

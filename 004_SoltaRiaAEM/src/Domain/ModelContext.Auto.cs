@@ -98,7 +98,6 @@ namespace SoltaRia.AEM.Domain
     {
     }
 
-    [MetadataType(typeof(IGenre))]
     public partial class Genre
     {
     }
@@ -168,7 +167,6 @@ namespace SoltaRia.AEM.Domain
     {
     }
 
-    [MetadataType(typeof(IPublisher))]
     public partial class Publisher
     {
     }
@@ -193,7 +191,6 @@ namespace SoltaRia.AEM.Domain
     }
 
 
-    [MetadataType(typeof(ISeries))]
     public partial class Series
     {
     }
@@ -221,7 +218,6 @@ namespace SoltaRia.AEM.Domain
     {
     }
 
-    [MetadataType(typeof(ITag))]
     public partial class Tag
     {
     }

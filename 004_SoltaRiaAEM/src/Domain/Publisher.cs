@@ -17,7 +17,7 @@ namespace SoltaRia.AEM.Domain
     [EdmEntityTypeAttribute(NamespaceName="BookLibraryModel", Name="Publisher")]
     [DataContract(IsReference=true)]
     [MetadataType(typeof(IPublisher))]
-    public class Publisher : EntityObject, IPublisher, IDataErrorInfo, IFormattable
+    public partial class Publisher : EntityObject, IPublisher, IDataErrorInfo, IFormattable
     {
         /// <summary>
         /// Factory that sets the key explicitly, replacing the random Guid the constructor has

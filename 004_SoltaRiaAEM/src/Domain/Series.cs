@@ -17,7 +17,7 @@ namespace SoltaRia.AEM.Domain
     [DataContract(IsReference = true)]
     [MetadataType(typeof(ISeries))]
     [EdmEntityTypeAttribute(NamespaceName = "BookLibraryModel", Name = "Series")]
-    public class Series : EntityObject, ISeries, IDataErrorInfo, IFormattable
+    public partial class Series : EntityObject, ISeries, IDataErrorInfo, IFormattable
     {
         /// <summary>
         /// Factory that sets the key explicitly, replacing the random Guid the constructor assigns.

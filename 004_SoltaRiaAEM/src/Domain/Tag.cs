@@ -16,7 +16,7 @@ namespace SoltaRia.AEM.Domain
     [DataContract(IsReference = true)]
     [MetadataType(typeof(ITag))]
     [EdmEntityTypeAttribute(NamespaceName = "BookLibraryModel", Name = "Tag")]
-    public class Tag : EntityObject, ITag, IDataErrorInfo, IFormattable
+    public partial class Tag : EntityObject, ITag, IDataErrorInfo, IFormattable
     {
         /// <summary>
         /// Factory that overrides the random Guid assigned by the constructor with the given key.
