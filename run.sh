@@ -7,8 +7,9 @@ cd "$(dirname "$0")"
 exe=example/BookSearch/bin/Debug/BookSearch.exe
 sites=stubs/BookSites/bin/Debug/BookSites.exe
 if [ ! -f "$exe" ] || [ ! -f "$sites" ] || [ -n "$(find 0* stubs example Directory.Build.props \( -name '*.cs' -o -name '*.csproj' -o -name '*.resx' -o -name '*.xml' -o -name '*.props' \) -newer "$exe" -not -path '*/obj/*' -not -path '*/bin/*' | head -1)" ]; then
-    dotnet build example/BookSearch/BookSearch.csproj -nologo -v q >&2
-    dotnet build stubs/BookSites/BookSites.csproj -nologo -v q >&2
+    for project in example/BookSearch/BookSearch.csproj stubs/BookSites/BookSites.csproj; do
+        dotnet build "$project" -nologo -v q > /tmp/run-build.log 2>&1 || { cat /tmp/run-build.log >&2; exit 1; }
+    done
     touch "$exe"
 fi
 log=$(mktemp)

@@ -102,7 +102,7 @@ namespace BookSearch
             foreach (string name in authors) { book.Authors.Add(new Author { Name = name }); }
             Console.WriteLine("ISBN-10: {0}", book.ISBN10);
             Console.WriteLine("ISBN-13: {0}", book.ISBN13);
-            Console.WriteLine("Authors: {0}", book.AuthorsLine);
+            Console.WriteLine("Authors: {0}", book.AuthorsToString(book.Authors.Count));
             Console.WriteLine("Save name: {0}", book.SaveFileName);
             string errors = ((IDataErrorInfo)book).Error;
             Console.WriteLine("Validation: {0}", string.IsNullOrEmpty(errors) ? "valid" : errors);
