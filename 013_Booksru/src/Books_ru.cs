@@ -35,7 +35,7 @@ namespace Books_ru
         const string regISBN_B = @"ISBN\s(.*)";
         const string regPages_B = @"Объём:</td>\s*<td>(.*?)страниц</td>";
         const string regWeight = @"Масса:</td>\s*<td>(.*?)г</td>";
-        const string regDimension = @"Размеры (высота, ширина, толщина), см:</td>\s*<td>(\.*?x\.*?x\.*)</td>";
+        const string regDimension = @"Размеры \(высота, ширина, толщина\), см:</td>\s*<td>([\d.,]+x[\d.,]+x[\d.,]+)</td>";
         const string regPaperback = @"Обложка:</td>\s*<td>(.*?)</td>";
         const string regDescription_B = @"<div class=""all_note"" style=""display: none;"">(.*?)</div>";
         const string regSmallCover_B = @"id=""product_preview_big"">\s*<img src=""(.*?)""";

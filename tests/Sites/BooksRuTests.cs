@@ -27,6 +27,8 @@ namespace BookInfo.Tests.Sites
                 Assert.Equal(new[] { "5932862505", "978-5-932862-50-6" }, new[] { book.ISBN, book.ISBN13 });
                 Assert.Equal(new[] { "Азбука", "Азбука-классика", "2010-5-01", "480", "420", "Твердый переплет", "350.00 RUB" },
                     new[] { book.Publisher, book.Series, book.PublicationDate, book.NumberOfPages, book.Weight, book.Binding, book.FormatedPrice });
+                // The page's row 20.6x13.0x2.8 (cm) goes to Length, Width and Height in that order, in thousandths of an inch.
+                Assert.Equal(new[] { "811", "512", "110" }, new[] { book.Length, book.Width, book.Height });
                 Assert.Equal(new[] { "Художественная литература", "Классическая проза" }, book.Genres);
                 Assert.Equal("Роман о визите дьявола в Москву тридцатых годов.", book.Description);
                 Assert.Equal("<ol><li>Часть первая</li><li>Часть вторая</li></ol>", book.TOC);
