@@ -246,7 +246,8 @@ namespace AmazonHelper
         private void ReadCovers(WebBook book, string asin)
         {
             string data = Downloader.Download(string.Format(BOOKDATA_JSON, asin), SiteEncoding);
-            string front = Group(data, string.IsNullOrEmpty(RegFrontCover) ? RegFrontCoverPage : RegFrontCover);
+            string frontPattern = string.IsNullOrEmpty(RegFrontCover) ? RegFrontCoverPage : RegFrontCover;
+            string front = Group(data, frontPattern);
             if (string.IsNullOrEmpty(front))
             {
                 string reader = Downloader.Download(string.Format(REQUEST_BOOK_URL, asin), SiteEncoding) ?? string.Empty;
@@ -260,7 +261,7 @@ namespace AmazonHelper
                 {
                     // The line holds the book data, which names the cover pages.
                     data = line.Value;
-                    front = Group(data, string.IsNullOrEmpty(RegFrontCover) ? RegFrontCoverPage : RegFrontCover);
+                    front = Group(data, frontPattern);
                 }
             }
 
