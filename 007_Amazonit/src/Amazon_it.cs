@@ -47,8 +47,8 @@ namespace Amazon_it
             AUTHORS_HTML = "http://www.amazon.it/gp/product/features/entity-teaser/books-entity-teaser-ajax.html?ASIN={0}";
             REQUEST_BOOK_URL = "http://www.amazon.it/reader/{0}?_encoding=UTF8";
             RegCategory = "<h2>Ricerca articoli simili per categoria</h2>(.*?)</div>";
-            RegBackCoverPage = "\\[\".*?fcckseite\",(\\d*),\\d*\\]";
-            RegFrontCoverPage = "\\[\"Buchdeckel\",(\\d*),\\d*\\]";
+            RegBackCoverPage = "\\[\"Quarta di copertina\",(\\d*),\\d*\\]";
+            RegFrontCoverPage = "\\[\"Copertina\",(\\d*),\\d*\\]";
             RegCover = "\"{0}\":\"(.*?)\"";
             SiteEncoding = System.Text.Encoding.GetEncoding("iso-8859-1");
         }
@@ -118,8 +118,8 @@ namespace Amazon_it
 
         public new string SiteName
         {
-            // This combines with Country, so it gives "Italy, Italy".
-            get { return string.Format("Italy, {0}", Country); }
+            // This combines with Country, so it gives "Amazon, Italy".
+            get { return string.Format("Amazon, {0}", Country); }
 
             set { }
         }

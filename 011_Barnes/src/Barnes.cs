@@ -251,7 +251,7 @@ namespace Barnes
                 {
                     // Title search: the results page is kept in BarnesPage so that FindListISBNs
                     // can scan it. Each later SearchingByISBN13 call then overwrites it.
-                    BarnesPage = Downloader.Download(string.Format(SearchTitle, search), this.SiteEncoding);
+                    BarnesPage = Downloader.Download(string.Format(SearchTitle, Uri.EscapeDataString(search)), this.SiteEncoding);
                     FindListISBNs();
                     foreach (string isbn in listIsbns.Take(10))
                     {

@@ -107,8 +107,8 @@ namespace Bol_com
         public void SearchingMethod(string query)
         {
             #region Searching By Method
-            // The query is placed into the URL path as given.
-            BolPage = Downloader.Download(string.Format(SearchUrl, query), SiteEncoding);
+            // The query is escaped into one segment of the URL path.
+            BolPage = Downloader.Download(string.Format(SearchUrl, Uri.EscapeDataString(query)), SiteEncoding);
 
             if (!string.IsNullOrEmpty(BolPage))
             {
@@ -197,11 +197,10 @@ namespace Bol_com
                     webBook.Publisher = FindItemsWebPage(@"pagina's.*?\|(.*?)\|", RegexOptions.Singleline, SmallDetails);
 
                     //PUBLICATION DATE
-                    string date = FindItemsWebPage(@"(.*?\d+\d+\d+\d+)", SmallDetails);
-                    // When no date text is found, the current date is used. When the text is found
-                    // but cannot be parsed, TryParse leaves oDate at DateTime.MinValue, giving
-                    // year 1, month 1.
-                    DateTime oDate = DateTime.Now;
+                    string date = FindItemsWebPage(@"([^|]*?\d{4})\s*(?:\||$)", SmallDetails);
+                    // When no date text is found, or the text cannot be parsed, oDate stays at
+                    // DateTime.MinValue and no date is stored.
+                    DateTime oDate = DateTime.MinValue;
                     if (!string.IsNullOrEmpty(date))
                     {
 
@@ -215,7 +214,7 @@ namespace Bol_com
 
                     // Only the year and month are kept and the day is fixed to 01. The month is
                     // not zero-padded, so March 2012 becomes "2012-3-01".
-                    webBook.PublicationDate = string.Format("{1}-{0}-01", oDate.Month, oDate.Year);
+                    if (oDate != DateTime.MinValue) webBook.PublicationDate = string.Format("{1}-{0}-01", oDate.Month, oDate.Year);
 
                 }
 

@@ -23,9 +23,10 @@ namespace GoogleBooks
         static XNamespace atom = "http://www.w3.org/2005/Atom";
         static XNamespace gbs = "http://schemas.google.com/books/2008";
         static XNamespace dc = "http://purl.org/dc/terms";
+        static XNamespace gd = "http://schemas.google.com/g/2005";
         static XNamespace openSearch = "http://a9.com/-/spec/opensearchrss/1.0/";
         private const string RegDescription = "<meta name=\"description\" content=\"(.*?)\"";
-        private const string RegLinkFrontCover = "background-image:url\\(\"(.*)\"\\);";
+        private const string RegLinkFrontCover = "background-image:url\\(\"(.*?)\"\\);";
         private const string MainURL = "http://books.google.com/books/feeds/volumes";
         private const string start_index = "start-index={0}";
         private const string max_results = "max-results={0}";
@@ -101,12 +102,12 @@ namespace GoogleBooks
         private void Searching(string searchquery, Viewability minview)
         {
             // Only a query that validates as ISBN-10 or ISBN-13 loses its hyphens and spaces;
-            // other text is sent to the feed unchanged and unescaped.
+            // other text is sent to the feed unchanged, escaped as one parameter value.
             if (ISBN.CheckISBN10(searchquery) || ISBN.CheckISBN13(searchquery))
                 searchquery = searchquery.Replace("-", string.Empty).Replace(" ", string.Empty);
 
             // With START_INDEX 1 and ItemPerPage 10 this asks for results 1 to 10 of the query.
-            string Url = string.Format("{0}?q={1}&{2}&{3}&{4}", MainURL, searchquery, string.Format(start_index, START_INDEX),
+            string Url = string.Format("{0}?q={1}&{2}&{3}&{4}", MainURL, Uri.EscapeDataString(searchquery), string.Format(start_index, START_INDEX),
                 string.Format(max_results, ItemPerPage.ToString()),
                 string.Format(min_viewability, minview.ToString()));
             string fileStr = Downloader.Download(Url, ref cookie);
@@ -138,9 +139,9 @@ namespace GoogleBooks
                             IEnumerable<XElement> countPage = from t in xmlDoc.Root.Elements(openSearch + "itemsPerPage")
                                                               select t;
                             string pageval = countPage.FirstOrDefault() != null ? countPage.FirstOrDefault().Value : string.Empty;
-                            // If the feed gives no itemsPerPage, TryParse sets the page size to
-                            // zero, and the next request then asks for max-results=0.
-                            int.TryParse(pageval, out _itemPerPage);
+                            // If the feed gives no itemsPerPage, the page size is kept.
+                            int perPage;
+                            if (int.TryParse(pageval, out perPage)) _itemPerPage = perPage;
 
                             IEnumerable<XElement> books = from t in xmlDoc.Root.Elements(atom + "entry")
                                                           select t;
@@ -273,13 +274,12 @@ namespace GoogleBooks
             }
             else
             {
-                // A missing date becomes today's date. A date that fails to parse becomes
-                // DateTime.MinValue, written as "0001-01-01", because TryParse overwrites its out
-                // value.
-                DateTime insDateTime = DateTime.Now;
+                // A missing date, or one that fails to parse, leaves insDateTime at
+                // DateTime.MinValue and no date is stored.
+                DateTime insDateTime = DateTime.MinValue;
                 if (!string.IsNullOrEmpty(date))
                     DateTime.TryParse(date, out insDateTime);
-                b_i.PublicationDate = insDateTime.ToString("yyyy-MM-dd");
+                if (insDateTime != DateTime.MinValue) b_i.PublicationDate = insDateTime.ToString("yyyy-MM-dd");
             }
             IEnumerable<XElement> description = from t in xel_book.Elements(dc + "description")
                                                 select t;
@@ -351,11 +351,9 @@ namespace GoogleBooks
             {
                 b_i.Genres.Add(xe_id.Value);
             }
-            IEnumerable<XElement> rating = from t in xel_book.Elements(dc + "rating")
-                                           where t.Value.Contains("Dimensions")
+            IEnumerable<XElement> rating = from t in xel_book.Elements(gd + "rating")
+                                           where t.Attribute("average") != null
                                            select t;
-            // A matching rating element with no average attribute throws here, and that entry is
-            // then lost.
             b_i.Rating = rating.FirstOrDefault() != null ? rating.FirstOrDefault().Attribute("average").Value : string.Empty;
             IEnumerable<XElement> lang = from t in xel_book.Elements(dc + "language")
                                          select t;
@@ -397,8 +395,8 @@ namespace GoogleBooks
         {
             if (!string.IsNullOrEmpty(GooglePage))
             {
-                // Singleline lets "." cross line breaks. The greedy ".*" in the cover pattern
-                // therefore runs to the last "\");" in the page.
+                // Singleline lets "." cross line breaks. The lazy ".*?" in the cover pattern
+                // therefore stops at the first "\");" in the page.
                 Regex r = new Regex(regex, System.Text.RegularExpressions.RegexOptions.Singleline);
                 Match match = r.Match(GooglePage);
                 if (match.Success && (match.Groups.Count > 0))

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Globalization;
 using System.Xml;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
@@ -76,12 +77,11 @@ namespace Isbndb
                 string code = searchquery.Trim();
                 string resultstype = resultdetails + resultsubjects + resultauthors + resulttexts;
 
-                // The ISBN check runs on the trimmed text, but line 73 rebuilds the code from the
-                // untrimmed query with only hyphens and spaces removed. For example,
-                // "978-0-13-110362-7" is sent as "9780131103627".
+                // The ISBN check runs on the trimmed text, and the code is sent with its hyphens
+                // and spaces removed. For example, "978-0-13-110362-7" is sent as "9780131103627".
                 if (ISBN.CheckISBN10(code) || ISBN.CheckISBN13(code))
                 {
-                    code = searchquery.Replace("-", string.Empty).Replace(" ", string.Empty);
+                    code = code.Replace("-", string.Empty).Replace(" ", string.Empty);
                     string isbnSorc = string.Format(urlIsbnSearch, mainurl, Key, resultstype, code);
 
                     SearchingMethod(Downloader.Download(isbnSorc, SiteEncoding));
@@ -90,8 +90,8 @@ namespace Isbndb
                 else
                 {
                     // Anything that fails both ISBN checks is sent as a title search. The text
-                    // goes into the address exactly as trimmed, without URL encoding.
-                    string titleSorc = string.Format(urlTitleSearch, mainurl, Key, resultstype, code);
+                    // goes into the address as trimmed, URL-escaped.
+                    string titleSorc = string.Format(urlTitleSearch, mainurl, Key, resultstype, Uri.EscapeDataString(code));
                     SearchingMethod(Downloader.Download(titleSorc, SiteEncoding));
                 }
 			}
@@ -133,10 +133,10 @@ namespace Isbndb
                     string publisherId = node.SelectSingleNode("PublisherText").Attributes["publisher_id"].InnerText;
                     string detailsPublisher = string.Format(urlPublisher, mainurl, Key, publisherId);
 
-                    // The first four-digit run starting with 1 or 2 (or a comma) in the publisher
+                    // The first four-digit run starting with 1 or 2 in the publisher
                     // text becomes a January 1 date. For example, "Penguin 1998" gives
                     // "1998-01-01", and the publisher becomes "Penguin ".
-                    string patternYear = @".*?([1,2]\d\d\d)";
+                    string patternYear = @".*?([12]\d\d\d)";
                     Regex searchTextYear = new Regex(patternYear);
                     Match searchResultYear = searchTextYear.Match(book.Publisher);
 
@@ -176,35 +176,33 @@ namespace Isbndb
                     {
                         string physicalDescription = nodeDetails.Attributes["physical_description_text"].InnerText;
 
-                        // Dots are removed before matching, so decimals lose their point.
-                        // "8.5\"x5.5\"x1.2\";" becomes 85, 55 and 12, and each is multiplied by
-                        // ten into 850, 550 and 120. Group 1 goes to Width, group 2 to Length and
-                        // group 3 to Height.
+                        // Each size in inches becomes hundredths of an inch, so
+                        // "8.5\"x5.5\"x1.2\";" becomes 850, 550 and 120, and "8\"" becomes 800.
+                        // Group 1 goes to Width, group 2 to Length and group 3 to Height.
                         string patternSize = @"(.*?)""x(.*?)""x(.*?)"";";
                         Regex searchTextSize = new Regex(patternSize);
-                        Match searchResultSize = searchTextSize.Match(physicalDescription.Replace(".", string.Empty));
+                        Match searchResultSize = searchTextSize.Match(physicalDescription);
 
                         if (searchResultSize.Success && searchResultSize.Groups.Count == 4)
                         {
                             double height = 0;
 
-                            if (double.TryParse(searchResultSize.Groups[3].Value, out height))
-                            { book.Height = (height * 10).ToString(); }
+                            if (double.TryParse(searchResultSize.Groups[3].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height))
+                            { book.Height = Math.Round(height * 100).ToString(); }
 
                             double length = 0;
 
-                            if (double.TryParse(searchResultSize.Groups[1].Value, out length))
-                            { book.Width = (length * 10).ToString(); }
+                            if (double.TryParse(searchResultSize.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out length))
+                            { book.Width = Math.Round(length * 100).ToString(); }
 
                             double width = 0;
 
-                            if (double.TryParse(searchResultSize.Groups[2].Value, out width))
-                            { book.Length = (width * 10).ToString(); }
+                            if (double.TryParse(searchResultSize.Groups[2].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out width))
+                            { book.Length = Math.Round(width * 100).ToString(); }
                         }
 
-                        // The dot in this pattern matches any character. The captured text also
-                        // has its dots stripped before parsing, so "1.5 lb" yields 15 and a Weight
-                        // of "150".
+                        // The weight in pounds becomes hundredths of a pound, so "1.5 lb" gives a
+                        // Weight of "150" and "2 lb" one of "200".
                         string patternWeight = @"(\d*?.\d*?) lb";
                         Regex searchTextWeight = new Regex(patternWeight);
                         Match searchResultWeight = searchTextWeight.Match(physicalDescription);
@@ -213,8 +211,8 @@ namespace Isbndb
                         {
                             double weight = 0;
 
-                            if (double.TryParse(searchResultWeight.Groups[1].Value.Replace(".", string.Empty), out weight))
-                            { book.Weight = (weight * 10).ToString(); }
+                            if (double.TryParse(searchResultWeight.Groups[1].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out weight))
+                            { book.Weight = Math.Round(weight * 100).ToString(); }
                         }
 
                         // The first number after a comma and a space is taken as the page count.
@@ -246,7 +244,7 @@ namespace Isbndb
                         // earlier date is kept.
                         string editionYear = nodeDetails.Attributes["edition_info"].InnerText;
 
-                        string patternDate = @".*?([1,2]\d\d\d)-(\d\d)-(\d\d)";
+                        string patternDate = @".*?([12]\d\d\d)-(\d\d)-(\d\d)";
                         Regex searchTextDate = new Regex(patternDate);
                         Match searchResultDate = searchTextDate.Match(editionYear);
 
@@ -259,7 +257,7 @@ namespace Isbndb
                         }
                         else
                         {
-                            string patternDate1 = @".*?([1,2]\d\d\d)-(\d\d)";
+                            string patternDate1 = @".*?([12]\d\d\d)-(\d\d)";
                             Regex searchTextDate1 = new Regex(patternDate1);
                             Match searchResultDate1 = searchTextDate1.Match(editionYear);
 
@@ -271,7 +269,7 @@ namespace Isbndb
                             }
                             else
                             {
-                                string patternDate2 = @".*?([1,2]\d\d\d)";
+                                string patternDate2 = @".*?([12]\d\d\d)";
                                 Regex searchTextDate2 = new Regex(patternDate2);
                                 Match searchResultDate2 = searchTextDate2.Match(editionYear);
 

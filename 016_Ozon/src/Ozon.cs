@@ -458,7 +458,7 @@ namespace Ozon
                         {
                             r = new Regex(RegHTMLTag);
                             mems = r.Replace(mems, string.Empty);
-                            result.Description = HttpUtility.HtmlEncode(mems);
+                            result.Description = HttpUtility.HtmlDecode(mems);
                         }
                     }
 
@@ -521,7 +521,7 @@ namespace Ozon
                     result.Binding = FindItemsWebPage("Переплет</span></td><td><p>(.*?)</p");
                     // Matches e.g. "60x90/16 (145x215". Group 1 (145) is the width and group 2
                     // (215) the length, both in millimetres.
-                    Regex regLengthWidth = new Regex(@"Формат</span></td><td><p>\d\dx\d\d\d\/\d\d\s\((\d\d\d)x(\d\d\d)",RegexOptions.IgnoreCase);
+                    Regex regLengthWidth = new Regex(@"Формат</span></td><td><p>\d\dx\d\d\d?\/\d\d\s\((\d\d\d)x(\d\d\d)",RegexOptions.IgnoreCase);
 
 
                     if (regLengthWidth.IsMatch( OzonPage))

@@ -116,6 +116,7 @@ namespace BookSearch
                 Tuple.Create("ISBN", book is WebBook ? ((WebBook)book).ISBN : null), Tuple.Create("ISBN-10", book.ISBN10), Tuple.Create("ISBN-13", book.ISBN13), Tuple.Create("Published", book.PublicationDate),
                 Tuple.Create("Edition", book.Edition), Tuple.Create("Pages", book.NumberOfPages), Tuple.Create("Binding", book.Binding),
                 Tuple.Create("Size L/W/H", string.Join(" x ", new[] { book.Length, book.Width, book.Height }.Where(size => !string.IsNullOrEmpty(size)))),
+                Tuple.Create("Weight", book.Weight), Tuple.Create("Rating", book.Rating),
                 Tuple.Create("Language", book.Language), Tuple.Create("Series", book.Series), Tuple.Create("Price", book.FormatedPrice),
                 Tuple.Create("Genres", string.Join("; ", book.Genres ?? new List<string>())), Tuple.Create("Tags", string.Join("; ", book.Tags ?? new List<string>())),
                 Tuple.Create("Small image", book.SmallImage), Tuple.Create("Large image", book.LargeImage), Tuple.Create("Back image", book.BackImage),

@@ -18,7 +18,7 @@ namespace BookInfo.Tests.Sites
         public void SearchByIsbnAndByTitleWordsGivesTheBook()
         {
             var plugin = sites.Plugin("Bol.com");
-            foreach (string query in new[] { "020161622X", "Pragmatic Programmer" })
+            foreach (string query in new[] { "020161622X", "Pragmatic Programmer", "Hunt/Thomas" })
             {
                 plugin.Searching(query);
                 WebBook book = plugin.Results.Single();

@@ -44,6 +44,8 @@ namespace BookInfo.Tests.Sites
             Assert.Equal("9780201616224", plugin.Results.Single().ISBN13);
             plugin.Searching("David Thomas");
             Assert.Equal("9780201616224", plugin.Results.Single().ISBN13);
+            plugin.Searching("C & Ritchie");
+            Assert.Equal("9780131103627", plugin.Results.Single().ISBN13);
             plugin.Searching("NoSuchVolume");
             Assert.Empty(plugin.Results);
         }

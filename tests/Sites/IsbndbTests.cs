@@ -19,7 +19,7 @@ namespace BookInfo.Tests.Sites
         {
             var plugin = sites.Plugin("Isbndb.com");
             plugin.Key = "KEY";
-            foreach (string query in new[] { "978-0-13-110362-7", "Programming Language" })
+            foreach (string query in new[] { "978-0-13-110362-7", "Programming Language", "C & Ritchie" })
             {
                 plugin.Searching(query);
                 WebBook book = plugin.Results.Single();

@@ -64,12 +64,14 @@ namespace SoltaRia.AEM.Domain
 
         void DriveBackCoverReference_AssociationChanged(object sender, CollectionChangeEventArgs e)
         {
-            OnPropertyChanged("DriveBack");
+            OnPropertyChanged("DriveBackCover");
+            OnPropertyChanged("BackCoverLocation");
         }
 
         void DriveFrontCoverReference_AssociationChanged(object sender, CollectionChangeEventArgs e)
         {
-            OnPropertyChanged("DriveFront");
+            OnPropertyChanged("DriveFrontCover");
+            OnPropertyChanged("FrontCoverLocation");
         }
 
         void DriveLocationReference_AssociationChanged(object sender, CollectionChangeEventArgs e)
@@ -101,7 +103,7 @@ namespace SoltaRia.AEM.Domain
         {
             // "GenreLine" is derived from Genres, so it is raised too so that displays showing the
             // joined names update.
-            OnPropertyChanged("Genre");
+            OnPropertyChanged("Genres");
             OnPropertyChanged("GenreLine");
         }
 
@@ -299,7 +301,7 @@ namespace SoltaRia.AEM.Domain
 
         /// <summary>
         /// Walks up through ParentGenre and puts each ancestor name in front. For example, leaf
-        /// "Prog" under "IT" gives "IT\Prog". Characters not allowed in a path are removed from
+        /// "Prog" under "IT" gives "IT\Prog". Characters not allowed in a file name are removed from
         /// each name first. A null genre ends the recursion.
         /// </summary>
         private void GetFullGenre(Genre genre, ref string genrestring)
@@ -307,7 +309,7 @@ namespace SoltaRia.AEM.Domain
             if (genre != null)
             {
                 var clearname = genre.Name;
-                foreach (var c in Path.GetInvalidPathChars())
+                foreach (var c in Path.GetInvalidFileNameChars())
                 {
                     clearname = clearname.Replace(c.ToString(CultureInfo.InvariantCulture), string.Empty);
                 }

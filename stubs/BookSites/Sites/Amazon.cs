@@ -23,7 +23,7 @@ namespace BookSites
             new[] { "www.amazon.ca", "utf-8", "Front Cover", "Back Cover", "Look for Similar Items by Category" },
             new[] { "www.amazon.co.uk", "utf-8", "Front Cover", "Back Cover", "Look for Similar Items by Category" },
             new[] { "www.amazon.de", "iso-8859-1", "Buchdeckel", "Rückseite", "Ähnliche Artikel finden" },
-            new[] { "www.amazon.it", "iso-8859-1", "Buchdeckel", "Rückseite", "Ricerca articoli simili per categoria" },
+            new[] { "www.amazon.it", "iso-8859-1", "Copertina", "Quarta di copertina", "Ricerca articoli simili per categoria" },
             new[] { "www.amazon.fr", "iso-8859-15", "Couverture", "Quatrième de couverture", "Rechercher des articles similaires par rubrique" },
             new[] { "www.amazon.cn", "utf-8", "封面", "封底", "查找其它相似商品" },
             new[] { "www.amazon.jp", "shift_jis", "表紙", "裏表紙", "関連商品を探す" },

@@ -1,5 +1,5 @@
 // Part of the BookSites stand-in (stubs/BookSites): Bol.com, www.bol.com: the search results with
-// their detail links (the query is a path segment after /Ntt/), the detail pages and the images
+// their detail links (the query is the path segment between /Ntt/ and /Ntk/), the detail pages and the images
 // of s.s-bol.com, in UTF-8.
 using System;
 using System.Globalization;
@@ -17,7 +17,7 @@ namespace BookSites
         {
             if (request.Uri.Host == "s.s-bol.com") { return Response.Image(); }
             string[] parts = request.Path.Split('/');
-            if (request.Path.StartsWith("/nl/s/boeken/zoekresultaten/Ntt/"))
+            if (request.Path.StartsWith("/nl/s/boeken/zoekresultaten/Ntt/") && parts.Length > 7 && parts[7] == "Ntk")
             {
                 var items = Catalogue.Find(Uri.UnescapeDataString(parts[6])).Select(b => string.Format(
                     "<li class=\"product\"><a class=\"link_title\" href=\"{0}\">{1}</a></li>\n", DetailPath(b), Response.Escape(b.Title)));
@@ -30,7 +30,7 @@ namespace BookSites
             var html = new StringBuilder();
             html.AppendFormat("<h1 class=\"main_header\" property=\"v:fn\">{0}</h1>\n<dl class=\"product_heading\">\n<dt>Auteur</dt>\n<dd>{1}</dd>\n</dl>\n",
                 Response.Escape(book.Title), string.Join(", ", book.Authors.Select(a => string.Format("<a href=\"/nl/s/boeken/zoekresultaten/Ntt/{0}/\">{1}</a>", Uri.EscapeDataString(a), Response.Escape(a)))));
-            html.AppendFormat("<p class=\"small_details\">{0} | {1}&nbsp;pagina's | {2} | {3}</p>\n",
+            html.AppendFormat("<p class=\"small_details\">{3} | {1}&nbsp;pagina's | {2} | {0}</p>\n",
                 DateTime.Parse(book.Date, CultureInfo.InvariantCulture).ToString("MMMM yyyy", new CultureInfo("nl-NL")), book.Pages, Response.Escape(book.Publisher), Response.Escape(book.Binding));
             html.AppendFormat("<strong class=\"price_tag price_tag_bol\" property=\"v:price\">{0}</strong>\n", book.Price.Replace('.', ','));
             html.AppendFormat("<img class=\"product_image_regular\" alt=\"{0}\" src=\"{1}\" />\n<a class=\"product_image_zoom\" href=\"{2}\">Vergroten</a>\n",

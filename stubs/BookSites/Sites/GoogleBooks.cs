@@ -32,7 +32,7 @@ namespace BookSites
             if (book == null) { return null; }
             if (request.Path != "/books") { return Response.Xml("<?xml version='1.0' encoding='UTF-8'?>" + Entry(book, " " + Namespaces), Encoding.UTF8); }
             return Response.Html(string.Format("<!DOCTYPE html><html><head><meta name=\"description\" content=\"{0}\"><title>{1} - Google Books</title>\n" +
-                "<style>#viewport{{background-image:url(\"http://books.google.com/books/content?id={2}&printsec={3}&img=1&zoom=3\");}}</style></head>\n" +
+                "<style>#viewport{{background-image:url(\"http://books.google.com/books/content?id={2}&printsec={3}&img=1&zoom=3\");}}\n#toolbar{{background-image:url(\"http://books.google.com/googlebooks/images/toolbar.png\");}}</style></head>\n" +
                 "<body><div id=\"viewport\"></div></body></html>", Response.Escape(book.Description), Response.Escape(book.Title), book.Volume,
                 request["printsec"] == "backcover" ? "backcover" : "frontcover"), Encoding.UTF8);
         }

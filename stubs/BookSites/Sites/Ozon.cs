@@ -45,7 +45,7 @@ namespace BookSites
                 book.Id, Response.Escape(book.Series), Response.Escape(book.Publisher), book.Year, WorldCat.Hyphenate(Isbn(book)), book.Edition);
             html.AppendFormat("<p>Теги: {0}</p>\n", string.Join(", ", book.Tags.Select(t => string.Format("<a href=\"/context/search/?TagName={0}\">{1}</a>", System.Web.HttpUtility.UrlEncode(t, Encoding.GetEncoding(1251)), Response.Escape(t)))));
             html.AppendFormat("<table class=\"annotation\"><tbody><tr><td>{0}</td></tr></tbody></table>\n", Response.Escape(book.Description));
-            html.AppendFormat("<table class=\"specs\">\n<tr><td><span>Переплет</span></td><td><p>{0}</p></td></tr>\n<tr><td><span>Формат</span></td><td><p>84x108/32 ({1}x{2} мм)</p></td></tr>\n<tr><td><span>Страниц</span></td><td><p>{3} стр.</p></td></tr>\n</table>\n",
+            html.AppendFormat("<table class=\"specs\">\n<tr><td><span>Переплет</span></td><td><p>{0}</p></td></tr>\n<tr><td><span>Формат</span></td><td><p>60x90/16 ({1}x{2} мм)</p></td></tr>\n<tr><td><span>Страниц</span></td><td><p>{3} стр.</p></td></tr>\n</table>\n",
                 Response.Escape(book.Binding), Mm(book.Length), Mm(book.Height), book.Pages);
             html.AppendFormat("<div class=\"catalog\"><h3>Каталог</h3>\n<ul>{0}</ul>\n</div>\n</body></html>",
                 string.Concat(book.Genres.Select((g, i) => string.Format("<li><a href=\"/context/catalog/id/{0}{1}/\">{2}</a></li>", book.Id, i, Response.Escape(g)))));
