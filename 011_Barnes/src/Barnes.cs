@@ -336,11 +336,10 @@ namespace Barnes
 
                     string publicationDate = FindItemsWebPage(RegDate);
                     // If the date text is missing or cannot be parsed, TryParse sets dateValue to
-                    // DateTime.MinValue, not to the Now set above. In that case the stored date is
-                    // "0001-01-01".
-                    DateTime dateValue = DateTime.Now;
+                    // DateTime.MinValue, and no date is stored.
+                    DateTime dateValue = DateTime.MinValue;
                     DateTime.TryParse(publicationDate, out dateValue);
-                    item.PublicationDate = dateValue.ToString("yyyy-MM-dd");
+                    if (dateValue != DateTime.MinValue) item.PublicationDate = dateValue.ToString("yyyy-MM-dd");
                     item.TOC = FindItemsWebPage(RegTOC, RegexOptions.Singleline);
                     item.Description = FindItemsWebPage(RegDescription);
                     string author = FindItemsWebPage(RegAuthorsPage);

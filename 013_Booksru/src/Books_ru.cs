@@ -196,9 +196,9 @@ namespace Books_ru
 
                     var date = FindItemsWebPage(regPubDat_B);
 
-                    // With no date on the page, the current date is used. If TryParse fails it
-                    // sets the value to DateTime.MinValue, which gives "1-1-01".
-                    var dtPublicationDate = DateTime.Now;
+                    // With no date on the page, or one that TryParse cannot read, the value stays
+                    // DateTime.MinValue and no date is stored.
+                    var dtPublicationDate = DateTime.MinValue;
                     {
                         if (!String.IsNullOrEmpty(date))
                         {
@@ -212,7 +212,7 @@ namespace Books_ru
                     }
                     // The month is not zero-padded and the day is always 01. March 2010 becomes
                     // "2010-3-01".
-                    wbi.PublicationDate = String.Format("{1}-{0}-01", dtPublicationDate.Month, dtPublicationDate.Year);
+                    if (dtPublicationDate != DateTime.MinValue) wbi.PublicationDate = String.Format("{1}-{0}-01", dtPublicationDate.Month, dtPublicationDate.Year);
 
                     string ISBNdata = FindItemsWebPage(regISBN_B);
                     Regex rgxISBN10 = new Regex(regISBN10, RegexOptions.IgnoreCase);
